@@ -118,8 +118,8 @@ public class BlueEnemy : MonoBehaviour
     }
     internal void TakeDamage(float damage)
     {
-        // Only damage above health kills; damage equal to health leaves it at 0 alive.
-        if (damage > health)
+        // Damage that reaches health kills.
+        if (damage >= health)
         {
             Die();
         }

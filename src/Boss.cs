@@ -190,13 +190,13 @@ public class Boss : MonoBehaviour
     }
 
     /// <summary>
-    /// Lowers life, then checks the death condition against the remaining life.
+    /// Lowers life, then dies once no life is left.
     /// </summary>
     internal void TakeDamage(float damage)
     {
         life -= damage;
 
-        if (damage >= life)
+        if (life <= 0)
         {
             Die();
         }

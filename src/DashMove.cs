@@ -15,6 +15,7 @@ public class DashMove : MonoBehaviour
     internal byte direction = 0;
     internal Quaternion dashEffectRotation;
     internal float lastImagePos;
+    [SerializeField] internal GameObject rippleDashEffect;
 
     internal void Start()
     {
@@ -41,6 +42,7 @@ public class DashMove : MonoBehaviour
 
     internal void CreateDashEffect()
     {
+        Instantiate(rippleDashEffect, transform.position, dashEffectRotation);
     }
 
     internal void Dashing()

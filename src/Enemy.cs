@@ -113,8 +113,8 @@ public class Enemy : MonoBehaviour
         bool getEnemyEdge = Physics2D.Linecast(enemyEdgeCheck.position, edgeCheck, (int)whatEnemyEdgeCheckCanHit);
 
         Vector3 detectArea = detectPlayerArea.position;
-        // The chase line always extends along +X by areaCheck, whatever the facing.
-        detectArea.x += areaCheck;
+        // The chase line extends areaCheck units in the facing direction.
+        detectArea.x += isFacingRight ? areaCheck : -areaCheck;
 
         bool getEnemyWillChase = Physics2D.Linecast(detectPlayerArea.position,detectArea, (int)whatEnemyWillChase);
 

@@ -150,8 +150,8 @@ public class Player : MonoBehaviour
             }
 
             materialTintColor.SetTintColor(new Color(1, 0, 0, 1));
-            // health is a byte, so this subtraction wraps instead of going negative.
-            health -= damage;
+            // health is a byte, so no more than health is taken, which leaves 0 after a lethal hit.
+            health -= (byte)Mathf.Min(damage, health);
 
             if (health < 0)
             {
@@ -179,7 +179,7 @@ public class Player : MonoBehaviour
                 Die();
             }
 
-            health -= damage;
+            health -= (byte)Mathf.Min(damage, health);
 
             // The speeds from before the hit are saved so SetSpeed can restore them.
             float xSpeed = speed;

@@ -35,8 +35,7 @@ public class PlayerInput : MonoBehaviour
         landEffectRotation = transform.rotation;
     }
     /// <summary>
-    /// Grounded jump and extra jump are checked separately, so one W press while grounded with
-    /// extraJump &gt; 0 takes off twice and spends an extra jump.
+    /// A W press takes off from the ground, or else spends an extra jump in the air.
     /// </summary>
     internal void Jump()
     {
@@ -44,8 +43,7 @@ public class PlayerInput : MonoBehaviour
         {
             player.playerMovement.TakeOf();
         }
-
-        if (Input.GetKeyDown("w") && extraJump > 0)
+        else if (Input.GetKeyDown("w") && extraJump > 0)
         {
             player.playerMovement.TakeOf();
             extraJump -= 1;

@@ -99,7 +99,6 @@ public static class Level
         player.explosionDamage = 20;
         player.explosionReloadTime = 3;
         player.whatWillBeExploded = 1 << EnemyLayer | 1 << ShotLayer;
-        player.bossExploded = 1 << EnemyLayer;
         player.explosionEffect = effects["Explosion Effect"];
 
         var afterImage = Prefab("AfterImage", typeof(SpriteRenderer), typeof(AfterImage));
@@ -111,7 +110,6 @@ public static class Level
         health.player = player;
         health.hearts = Enumerable.Range(1, 5).Select(i => Make("Heart " + i, 0, 0).AddComponent<Image>()).ToArray();
         health.fullHeart = fullHeart;
-        health.potionHeart = new Sprite { name = "Potion Heart" };
         health.emptyHeart = new Sprite { name = "Empty Heart" };
         health.cameraShaker = shaker;
 
@@ -172,7 +170,6 @@ public static class Level
         enemyShoot.speed = 6;
         enemyShoot.impactEffect = effects["Impact Effect"];
         enemyShoot.enemy = enemy;
-        enemyShoot.rb = enemyShot.GetComponent<Rigidbody2D>();
 
         var blueObject = Foe("Blue Enemy", 33, 3, 0);
         var blue = blueObject.AddComponent<BlueEnemy>();
@@ -244,11 +241,9 @@ public static class Level
         boss.idleDirection = new Vector2(-1, 1);
         boss.life = 100;
         boss.damage = 1;
-        boss.attackSpeed = 3;
         boss.attackMoveDirection = new Vector2(-1, 1);
         boss.attackPlayerSpeed = 6;
         boss.attackTime = 2;
-        boss.playerTransform = hero.transform;
         boss.cameraShaker = shaker;
         boss.deathEffect = effects["Death Effect"];
         boss.projectShoot = bossShot;

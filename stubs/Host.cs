@@ -24,7 +24,7 @@ namespace UnityEngine
         }
 
         static readonly Dictionary<int, Action> scenes = new();
-        static readonly List<(float time, Object target)> destroys = new();
+        static readonly List<(float time, GameObject target)> destroys = new();
         static readonly List<Routine> routines = new();
         internal static readonly List<GameObject> objects = new();
         internal static int frame;
@@ -60,7 +60,7 @@ namespace UnityEngine
             for (var type = target.GetType(); info == null && type != null; type = type.BaseType)
                 info = type.GetField(field, Members | BindingFlags.DeclaredOnly);
             if (info == null) throw new MissingFieldException(target.GetType().Name, field);
-            info.SetValue(target, info.FieldType.IsPrimitive ? Convert.ChangeType(value, info.FieldType) : value);
+            info.SetValue(target, value);
             return target;
         }
 
@@ -90,16 +90,8 @@ namespace UnityEngine
             foreach (var d in destroys.Where(d => Time.time >= d.time - 1e-4f).ToList())
             {
                 destroys.Remove(d);
-                if (d.target is GameObject go)
-                {
-                    go.transform.parent?.children.Remove(go.transform);
-                    Kill(go);
-                }
-                else if (d.target is Component c)
-                {
-                    c.destroyed = true;
-                    c.gameObject.components.Remove(c);
-                }
+                d.target.transform.parent?.children.Remove(d.target.transform);
+                Kill(d.target);
             }
             objects.RemoveAll(go => go.destroyed);
             Input.EndFrame();
@@ -164,7 +156,7 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void Destroy(Object target, float delay) => destroys.Add((Time.time + delay, target));
+        internal static void Destroy(GameObject target, float delay) => destroys.Add((Time.time + delay, target));
 
         // A destroyed object takes its children and components along.
         static void Kill(GameObject go)

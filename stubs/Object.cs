@@ -2,6 +2,7 @@
 // only the members the game scripts call and the level builder needs.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -20,7 +21,7 @@ namespace UnityEngine
             Host.Clone(original, original.transform.position, original.transform.rotation);
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) =>
             Host.Clone(original, position, rotation);
-        public static void Destroy(Object obj, float t = 0) => Host.Destroy(obj, t);
+        public static void Destroy(GameObject obj, float t = 0) => Host.Destroy(obj, t);
         public static T FindObjectOfType<T>() where T : Object =>
             Host.Live().SelectMany(go => go.components).OfType<T>().FirstOrDefault();
     }
@@ -53,7 +54,7 @@ namespace UnityEngine
         internal bool activeSelf = true;
         // A prefab stays out of the running scene; its clones enter it.
         internal bool prefab;
-        internal readonly System.Collections.Generic.List<Component> components = new();
+        internal readonly List<Component> components = new();
         public Transform transform { get; }
 
         public GameObject(string name)

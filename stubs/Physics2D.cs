@@ -7,14 +7,13 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    // A box collider: size and offset in the object's space, turned and scaled with it.
+    // A box collider around its object's position, its size scaled with the object.
     public class Collider2D : Component
     {
         public Vector2 size = new Vector2(1, 1);
-        public Vector2 offset;
         public bool isTrigger;
 
-        internal Vector2 center => transform.position + transform.rotation * offset;
+        internal Vector2 center => transform.position;
         internal Vector2 half => new Vector2(Mathf.Abs(size.x * transform.lossyScale.x), Mathf.Abs(size.y * transform.lossyScale.y)) / 2;
 
         internal float DistanceTo(Vector2 point)

@@ -84,8 +84,9 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5;
-        public int pixelWidth = 1920, pixelHeight = 1080;
+        // A fixed orthographic view, 10 units high on a 1920 x 1080 screen.
+        const float orthographicSize = 5;
+        const int pixelWidth = 1920, pixelHeight = 1080;
 
         public static Camera main => GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>();
 

@@ -133,7 +133,7 @@ public class BlueEnemy : MonoBehaviour
 
     internal void Die()
     {
-        StartCoroutine(cameraShaker.Shake(.1f, .3f));
+        cameraShaker.StartCoroutine(cameraShaker.Shake(.1f, .3f));
         Instantiate(deathEffect, transform.position, Quaternion.identity);
         Destroy(gameObject);
         // Death pays 3 coins and restores one player health, with no cap against numberOfHearts.

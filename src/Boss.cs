@@ -42,6 +42,7 @@ public class Boss : MonoBehaviour
     internal float health;
     internal bool attack;
     internal float shootTimeCounter;
+    internal bool shootTimeCut;
 
     void Start()
     {
@@ -150,9 +151,12 @@ public class Boss : MonoBehaviour
                     AttackState();
                 }
             }
-            else if (life <= health * 0.35f)
+
+            // At 35% of the starting life or below, the time between shots is cut by a fifth, once.
+            if (life <= health * 0.35f && !shootTimeCut)
             {
                 shootTime *= .8f;
+                shootTimeCut = true;
             }
         }
 

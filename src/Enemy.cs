@@ -82,7 +82,7 @@ public class Enemy : MonoBehaviour
         // Zero or negative damage does nothing.
         if(damage > 0)
         {
-            StartCoroutine(cameraShaker.Shake(.1f, .12f));
+            cameraShaker.StartCoroutine(cameraShaker.Shake(.1f, .12f));
             health -= damage;
             materialTintColor.SetTintColor(new Color(1, 0, 0, 1));
 
@@ -203,7 +203,7 @@ public class Enemy : MonoBehaviour
 
     internal void Die()
     {
-        StartCoroutine(cameraShaker.Shake(.1f, .3f));
+        cameraShaker.StartCoroutine(cameraShaker.Shake(.1f, .3f));
         Instantiate(deathEffect, transform.position, Quaternion.identity);
         Destroy(gameObject);
         // Death pays 2 coins and restores one player health, with no cap.

@@ -75,6 +75,8 @@ public class Player : MonoBehaviour
     internal bool explosion = false;
     internal bool hasExplosion = false;
     internal bool isReturningSpeed = false;
+    internal float xSpeed;
+    internal float xDash;
 
     internal void Start()
     {
@@ -142,8 +144,8 @@ public class Player : MonoBehaviour
     {
         if (!isHited)
         {
-            // A hit larger than the current health sets health to zero and calls Die.
-            if (damage > health)
+            // A hit as large as the current health or larger sets health to zero and calls Die.
+            if (damage >= health)
             {
                 health = 0;
                 Die();
@@ -173,7 +175,7 @@ public class Player : MonoBehaviour
     {
         if (!isHited)
         {
-            if (damage > health)
+            if (damage >= health)
             {
                 health = 0;
                 Die();
@@ -181,9 +183,13 @@ public class Player : MonoBehaviour
 
             health -= (byte)Mathf.Min(damage, health);
 
-            // The speeds from before the hit are saved so SetSpeed can restore them.
-            float xSpeed = speed;
-            float xDash = dashSpeed;
+            // The speeds from before the slow are saved so SetSpeed can restore them; a hit during a
+            // running slow keeps the ones saved before it.
+            if (!isReturningSpeed)
+            {
+                xSpeed = speed;
+                xDash = dashSpeed;
+            }
 
             // With speed 10, the slowed speed is 6.5.
             speed -= (speed * 0.35f);
@@ -206,7 +212,7 @@ public class Player : MonoBehaviour
     }
 
     /// <summary>
-    /// Halves speed and dash speed for 3 seconds and restores the values saved on entry.
+    /// Halves speed and dash speed for 3 seconds and restores the speeds from before the slow.
     /// </summary>
     public void Slow()
     {
@@ -220,13 +226,19 @@ public class Player : MonoBehaviour
         speed = speedSlowed;
         dashSpeed = dashSpeedSlowed;
 
+        if (!isReturningSpeed)
+        {
+            xSpeed = currentSpeed;
+            xDash = currentDashSpeed;
+        }
+
         isReturningSpeed = true;
         materialTintColor.SetFullTintColor(new Color(1, 0, 1, 1));
 
         StartCoroutine(EnableDamage());
         StartCoroutine(cameraShaker.Shake(.2f, .6f));
 
-        StartCoroutine(SetSpeed(3, currentSpeed, currentDashSpeed));
+        StartCoroutine(SetSpeed(3, xSpeed, xDash));
     }
 
     internal IEnumerator EnableDamage()

@@ -48,7 +48,7 @@ public class RedEnemy : MonoBehaviour
 
     public void TakeDamage(float damage)
     {
-        StartCoroutine(cameraShaker.Shake(.1f, .12f));
+        cameraShaker.StartCoroutine(cameraShaker.Shake(.1f, .12f));
         materialTintColor.SetTintColor(new Color(1, 0, 0, 1));
         health -= damage;
 

@@ -147,7 +147,7 @@ public class JobTests
         Assert.Equal(1, player.materialTintColor.tintColor.r);
         Assert.NotEqual(new Vector3(0, 4), camera.localPosition);
         Run(80);
-        player.TakeDamage(2);
+        player.TakeDamage(1);
         Run(1);
         Assert.True(player.dead);
         Assert.Equal(1, Clones("Death Effect"));
@@ -249,6 +249,18 @@ public class JobTests
         Find<PurpleEnemy>().TakeDamage(10);
         Run(1);
         Assert.Null(Find<PurpleEnemy>());
+        // A second slowing hit or Slow within a slow still ends at the start speeds.
+        Run(180);
+        player.TakeDamageAndSlow(1);
+        Run(90);
+        player.TakeDamageAndSlow(0);
+        Run(300);
+        Assert.Equal(5, player.speed);
+        player.Slow();
+        Run(60);
+        player.Slow();
+        Run(300);
+        Assert.Equal(15, player.dashSpeed);
     }
 
     [Fact]
@@ -268,6 +280,9 @@ public class JobTests
         Run(130);
         Assert.True(boss.attack);
         Assert.Equal(new Color(0, 0, 1, 1), boss.materialTintColor.tintColor);
+        boss.TakeDamage(20);
+        Run(60);
+        Assert.Equal(1.6f, boss.shootTime);
         int deathEffects = Clones("Death Effect");
         boss.TakeDamage(50);
         Run(1);

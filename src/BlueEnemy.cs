@@ -56,7 +56,7 @@ public class BlueEnemy : MonoBehaviour
 
     private void Update()
     {
-        bool detectPlayer = Physics2D.OverlapCircle(transform.position, detectPlayerArea,(int)whatCanBeDetected);
+        bool detectPlayer = Physics2D.OverlapCircle(transform.position, detectPlayerArea,whatCanBeDetected);
         
         if (detectPlayer == true)
         {
@@ -65,7 +65,7 @@ public class BlueEnemy : MonoBehaviour
             // The contact box is scaled by the object's scale, e.g. width 1 at scale 2 checks 2
             // units.
             Vector2 boxSize = new Vector2(boxWidth * transform.localScale.x, boxHeight * transform.localScale.y);
-            bool hitplayer = Physics2D.OverlapBox(boxCollider.position, boxSize, 0.0f, (int)whatCanBeDetected);
+            bool hitplayer = Physics2D.OverlapBox(boxCollider.position, boxSize, 0.0f, whatCanBeDetected);
             if (hitplayer)
             {
                 // Damage is applied every frame the box touches, not once per contact.

@@ -30,7 +30,7 @@ public class Coin : MonoBehaviour
     {
         // The coin moves only while something on the whatCanAttact layers is within
         // magnetAreaRadius.
-        bool detectCoin = Physics2D.OverlapCircle(transform.position, magnetAreaRadius, (int)whatCanAttact);
+        bool detectCoin = Physics2D.OverlapCircle(transform.position, magnetAreaRadius, whatCanAttact);
         if (moneyMagnet == true && detectCoin == true)
         {
             // Pulls toward the serialized player at 3.5 units per second.

@@ -95,8 +95,8 @@ public class Enemy : MonoBehaviour
 
     void Update()
     {
-        bool getLeftHitTouch = Physics2D.OverlapCircle(getLeftHitArea.position, hitAreaRadius, (int)whatCanHit);
-        bool getRightHitTouch = Physics2D.OverlapCircle(getRightHitArea.position, hitAreaRadius, (int)whatCanHit);
+        bool getLeftHitTouch = Physics2D.OverlapCircle(getLeftHitArea.position, hitAreaRadius, whatCanHit);
+        bool getRightHitTouch = Physics2D.OverlapCircle(getRightHitArea.position, hitAreaRadius, whatCanHit);
 
         Vector3 edgeCheck = enemyEdgeCheck.position;
 
@@ -110,13 +110,13 @@ public class Enemy : MonoBehaviour
             edgeCheck.x += .3f;
         }
 
-        bool getEnemyEdge = Physics2D.Linecast(enemyEdgeCheck.position, edgeCheck, (int)whatEnemyEdgeCheckCanHit);
+        bool getEnemyEdge = Physics2D.Linecast(enemyEdgeCheck.position, edgeCheck, whatEnemyEdgeCheckCanHit);
 
         Vector3 detectArea = detectPlayerArea.position;
         // The chase line extends areaCheck units in the facing direction.
         detectArea.x += isFacingRight ? areaCheck : -areaCheck;
 
-        bool getEnemyWillChase = Physics2D.Linecast(detectPlayerArea.position,detectArea, (int)whatEnemyWillChase);
+        bool getEnemyWillChase = Physics2D.Linecast(detectPlayerArea.position,detectArea, whatEnemyWillChase);
 
         //Raycasts
         Debug.DrawLine(enemyEdgeCheck.position, edgeCheck, Color.blue);

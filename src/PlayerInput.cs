@@ -231,12 +231,12 @@ public class PlayerInput : MonoBehaviour
             if (Input.GetKeyDown("b"))
             {
                 // Each hit collider must have a Rigidbody2D, or the AddForce line throws.
-                Collider2D[] enemies = Physics2D.OverlapCircleAll(transform.position, player.explosionRadius, (int)player.whatWillBeExploded);
+                Collider2D[] enemies = Physics2D.OverlapCircleAll(transform.position, player.explosionRadius, player.whatWillBeExploded);
                 foreach (Collider2D enemy in enemies)
                 {
                     // The push is the unnormalized offset, so farther targets inside the radius
                     // are pushed harder.
-                    Vector2 explosionDirection = (Vector2)enemy.transform.position - (Vector2)transform.position;
+                    Vector2 explosionDirection = enemy.transform.position - transform.position;
                     enemy.GetComponent<Rigidbody2D>().AddForce(explosionDirection * player.force);
 
                     Enemy enemyScript = enemy.GetComponent<Enemy>();

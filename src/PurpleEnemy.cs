@@ -31,7 +31,7 @@ public class PurpleEnemy : MonoBehaviour
 
     void Update()
     {
-        if (Physics2D.OverlapCircle(transform.position, detectRadius, (int)whatCanBeDetected))
+        if (Physics2D.OverlapCircle(transform.position, detectRadius, whatCanBeDetected))
         {
             // Fires once every TimeBetweenShoots seconds while the hero stays in range.
             if (timeBtwShoots <= 0)

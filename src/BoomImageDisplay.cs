@@ -15,8 +15,7 @@ public class BoomImageDisplay : MonoBehaviour
 
         // Converts the world position to screen pixels so the UI image stays over the pickup as
         // the camera moves.
-        Vector3 distance = Camera.main.WorldToScreenPoint(transform.position);
-        image.transform.position = distance;
+        image.transform.position = Camera.main.WorldToScreenPoint(transform.position);
     }
 
     private void OnTriggerEnter2D(Collider2D collision)

@@ -71,8 +71,7 @@ public class Boss : MonoBehaviour
             {
                 // Walls are moved to a height of 15 every frame while awake, which keeps the arena
                 // closed.
-                Vector2 pos = new Vector2(wall.transform.position.x, 15);
-                wall.transform.position = pos;
+                wall.transform.position = new Vector2(wall.transform.position.x, 15);
             }
 
             animator.SetBool("isAwake", true);

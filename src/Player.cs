@@ -219,12 +219,9 @@ public class Player : MonoBehaviour
         float currentSpeed = speed;
         float currentDashSpeed = dashSpeed;
 
-        // With speed 10, speedSlowed is 10 - 5 = 5.
-        float speedSlowed = currentSpeed - (speed * 0.5f);
-        float dashSpeedSlowed = currentDashSpeed - (dashSpeed * 0.5f);
-
-        speed = speedSlowed;
-        dashSpeed = dashSpeedSlowed;
+        // With speed 10, the slowed speed is 5.
+        speed -= (speed * 0.5f);
+        dashSpeed -= (dashSpeed * 0.5f);
 
         if (!isReturningSpeed)
         {

@@ -93,13 +93,11 @@ public class PlayerInput : MonoBehaviour
                 {
                     // Holding D while wall jumping pushes left: the X force is scaled by negative
                     // speed.
-                    Vector2 jumpRight = new Vector2(player.xWallForce * -player.speed, player.yWallForce);
-                    player.rb.velocity = jumpRight;
+                    player.rb.velocity = new Vector2(player.xWallForce * -player.speed, player.yWallForce);
                 }
                 if (Input.GetKey("a"))
                 {
-                    Vector2 jumpLeft = new Vector2(player.xWallForce * player.speed, player.yWallForce);
-                    player.rb.velocity = jumpLeft;
+                    player.rb.velocity = new Vector2(player.xWallForce * player.speed, player.yWallForce);
                 }
             }
         else

@@ -39,7 +39,7 @@ public class Boss : MonoBehaviour
     internal bool goingUp = true;
     internal bool playerStucked = false;
     internal float attackTimeCounter;
-    internal float health;
+    internal float startLife;
     internal bool attack;
     internal float shootTimeCounter;
     internal bool shootTimeCut;
@@ -48,9 +48,8 @@ public class Boss : MonoBehaviour
     {
         shootTimeCounter = shootTime;
         attackTimeCounter = attackTime;
-        // The starting life is kept in health, so later checks compare current life against the
-        // start value.
-        health = life;
+        // The starting life is kept, so later checks compare current life against the start value.
+        startLife = life;
 
         rb2d = GetComponent<Rigidbody2D>();
         animator = GetComponent<Animator>();
@@ -121,11 +120,11 @@ public class Boss : MonoBehaviour
 
             // With a starting life of 100, drifting continues above 50; at 50 or below the boss
             // alternates between charge and rage states.
-            if (life > health * 0.5f)
+            if (life > startLife * 0.5f)
             {
                 IdleState();
             }
-            else if (life <= health * 0.5f)
+            else if (life <= startLife * 0.5f)
             {
                 if (attackTimeCounter <= 0)
                 {
@@ -152,7 +151,7 @@ public class Boss : MonoBehaviour
             }
 
             // At 35% of the starting life or below, the time between shots is cut by a fifth, once.
-            if (life <= health * 0.35f && !shootTimeCut)
+            if (life <= startLife * 0.35f && !shootTimeCut)
             {
                 shootTime *= .8f;
                 shootTimeCut = true;

@@ -75,8 +75,8 @@ public class Player : MonoBehaviour
     internal bool explosion = false;
     internal bool hasExplosion = false;
     internal bool isReturningSpeed = false;
-    internal float xSpeed;
-    internal float xDash;
+    internal float savedSpeed;
+    internal float savedDashSpeed;
 
     internal void Start()
     {
@@ -187,8 +187,8 @@ public class Player : MonoBehaviour
             // running slow keeps the ones saved before it.
             if (!isReturningSpeed)
             {
-                xSpeed = speed;
-                xDash = dashSpeed;
+                savedSpeed = speed;
+                savedDashSpeed = dashSpeed;
             }
 
             // With speed 10, the slowed speed is 6.5.
@@ -207,7 +207,7 @@ public class Player : MonoBehaviour
             StartCoroutine(EnableDamage());
             StartCoroutine(cameraShaker.Shake(.2f, .6f));
 
-            StartCoroutine(SetSpeed(3, xSpeed, xDash));
+            StartCoroutine(SetSpeed(3, savedSpeed, savedDashSpeed));
         }
     }
 
@@ -225,8 +225,8 @@ public class Player : MonoBehaviour
 
         if (!isReturningSpeed)
         {
-            xSpeed = currentSpeed;
-            xDash = currentDashSpeed;
+            savedSpeed = currentSpeed;
+            savedDashSpeed = currentDashSpeed;
         }
 
         isReturningSpeed = true;
@@ -235,7 +235,7 @@ public class Player : MonoBehaviour
         StartCoroutine(EnableDamage());
         StartCoroutine(cameraShaker.Shake(.2f, .6f));
 
-        StartCoroutine(SetSpeed(3, xSpeed, xDash));
+        StartCoroutine(SetSpeed(3, savedSpeed, savedDashSpeed));
     }
 
     internal IEnumerator EnableDamage()
@@ -252,7 +252,7 @@ public class Player : MonoBehaviour
         byte blink = 6;
 
         // The upper bound guards the loop because the byte counter would wrap at zero.
-        for (byte blin = blink; blin > 0 && blin <= blink; blin--)
+        for (byte blinksLeft = blink; blinksLeft > 0 && blinksLeft <= blink; blinksLeft--)
         {
             materialTintColor.SetTintColor(new Color(r, g, b, a));
 

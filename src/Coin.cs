@@ -30,8 +30,8 @@ public class Coin : MonoBehaviour
     {
         // The coin moves only while something on the whatCanAttact layers is within
         // magnetAreaRadius.
-        bool detectCoin = Physics2D.OverlapCircle(transform.position, magnetAreaRadius, whatCanAttact);
-        if (moneyMagnet == true && detectCoin == true)
+        bool detectPlayer = Physics2D.OverlapCircle(transform.position, magnetAreaRadius, whatCanAttact);
+        if (moneyMagnet == true && detectPlayer == true)
         {
             // Pulls toward the serialized player at 3.5 units per second.
             transform.position = Vector2.MoveTowards(transform.position,player.transform.position, 3.5f * Time.deltaTime);

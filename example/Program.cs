@@ -4,10 +4,10 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// The start: does the host's part. It builds the level as scene 1, then reads lines until input
-/// ends or the game quits. "[N] key key ..." holds those keys (a, d, w, space, c, b) for N frames,
-/// an empty line runs one frame with no key, "restart" and "quit" press the death menu's buttons,
-/// and "#" starts a comment. After each line it prints the state, read from the game's objects.
+/// The example program, which does the engine host's part. It builds the level as scene 1, then
+/// reads lines until input ends or the game quits. "[N] key key ..." holds those keys (a, d, w,
+/// space, c, b) for N frames, an empty line runs one frame with no key, "restart" and "quit" press
+/// the death menu's buttons, and "#" starts a comment. After each line it prints the state, read from the game's objects.
 /// </summary>
 public static class Program
 {

@@ -1,7 +1,7 @@
 // Stands in for the Unity engine's player loop and scene: it builds the registered scene, sends the
 // messages (Awake, OnEnable, Start, Update, OnTriggerEnter2D) by name whatever their access, runs
-// coroutines and Invokes, clones objects and destroys them at the end of the frame. The start and
-// the tests drive it: they register the scene builder, hold keys and run frames.
+// coroutines and Invokes, clones objects and destroys them at the end of the frame. The example
+// program and the tests drive it: they register the scene builder, hold keys and run frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Builds the level as the start does and plays it: keys held for a number of frames.
+/// Builds the level as the example program does and plays it: keys held for a number of frames.
 /// </summary>
 static class Play
 {

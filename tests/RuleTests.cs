@@ -3,10 +3,11 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// The mended slips. One W press taking off once, the dash start's ripple effect and a lethal
-/// TakeDamage leaving 0 health are checked in the jump, dash and kill zone job tests.
+/// Faults the scripts once had, now mended. One W press taking off once, the dash start's ripple
+/// effect and a lethal TakeDamage leaving 0 health are checked in the jump, dash and kill zone
+/// gameplay tests.
 /// </summary>
-public class SlipTests
+public class MendedFaultTests
 {
     [Fact]
     public void BossSurvivesAHitSmallerThanItsLife()

@@ -4,9 +4,9 @@ using Xunit;
 using static Play;
 
 /// <summary>
-/// One test a job, played through the level from held keys.
+/// One test for each thing the game does, played through the level from held keys.
 /// </summary>
-public class JobTests
+public class GameplayTests
 {
     [Fact]
     public void RunsAtSpeedAndTurningMirrorsTheChildPoints()
